@@ -1,0 +1,50 @@
+// Stand-in for UniRx: thin joins that hand the work on to System.Reactive.
+using System;
+using System.Collections.Generic;
+using System.Reactive.Subjects;
+using Rx = System.Reactive.Linq.Observable;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace UniRx;
+
+public struct Unit { }
+
+public class Subject<T> : ISubject<T> {
+    readonly System.Reactive.Subjects.Subject<T> subject = new System.Reactive.Subjects.Subject<T>();
+    public void OnNext(T value) => subject.OnNext(value);
+    public void OnError(Exception error) => subject.OnError(error);
+    public void OnCompleted() => subject.OnCompleted();
+    public IDisposable Subscribe(IObserver<T> observer) => subject.Subscribe(observer);
+}
+
+/// <summary>A subscriber gets the current value, then each change.</summary>
+public class ReactiveProperty<T> : IObservable<T> {
+    readonly BehaviorSubject<T> subject;
+    public ReactiveProperty(T value) { subject = new BehaviorSubject<T>(value); }
+    public T Value {
+        get => subject.Value;
+        set { if (!EqualityComparer<T>.Default.Equals(value, subject.Value)) subject.OnNext(value); }
+    }
+    public IDisposable Subscribe(IObserver<T> observer) => subject.Subscribe(observer);
+}
+
+public class IntReactiveProperty : ReactiveProperty<int> { public IntReactiveProperty(int value = 0) : base(value) { } }
+public class BoolReactiveProperty : ReactiveProperty<bool> { public BoolReactiveProperty(bool value = false) : base(value) { } }
+
+public class CompositeDisposable {
+    readonly System.Reactive.Disposables.CompositeDisposable disposables = new System.Reactive.Disposables.CompositeDisposable();
+    public void Add(IDisposable d) => disposables.Add(d);
+    public void Clear() => disposables.Clear();
+}
+
+public static class Observable {
+    public static T AddTo<T>(this T d, CompositeDisposable c) where T : IDisposable { c.Add(d); return d; }
+    public static IObservable<T> Where<T>(this IObservable<T> s, Func<T, bool> f) => Rx.Where(s, f);
+    public static IObservable<R> Select<T, R>(this IObservable<T> s, Func<T, R> f) => Rx.Select(s, f);
+    public static IObservable<T> Take<T>(this IObservable<T> s, int n) => Rx.Take(s, n);
+    public static IObservable<T> TakeUntilDisable<T>(this IObservable<T> s, GameObject go) =>
+        Rx.TakeUntil(s, Rx.FromEvent(h => go.disabled += h, h => go.disabled -= h));
+    public static IObservable<Unit> OnClickAsObservable(this Button b) => b.onClick;
+    public static IObservable<float> OnValueChangedAsObservable(this Slider s) => s.onValueChanged;
+}

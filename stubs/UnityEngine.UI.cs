@@ -1,0 +1,30 @@
+// Stand-in for Unity's UI: the state these scripts read and write, and the events a tap or a drag raises.
+using UniRx;
+
+namespace UnityEngine.UI;
+
+public class Image : Component {
+    public Sprite sprite;
+    public Color color = new Color(1f, 1f, 1f, 1f);
+    public bool raycastTarget = true;
+}
+
+public class Text : Component {
+    public string text;
+}
+
+public class Slider : Component {
+    float current;
+    public Subject<float> onValueChanged = new Subject<float>();
+
+    /// <summary>Raises onValueChanged only when the value changes.</summary>
+    public float value {
+        get => current;
+        set { if (value != current) onValueChanged.OnNext(current = value); }
+    }
+}
+
+public class Button : Component {
+    public Subject<Unit> onClick = new Subject<Unit>();
+    protected override void Copied() => onClick = new Subject<Unit>();
+}
