@@ -12,9 +12,7 @@ public class Game : MonoBehaviour {
 
     string savePath { get { return Path.Combine(Application.persistentDataPath, "save.json"); } }
 
-    /// <summary>
-    /// A save written by SaveProgress replaces the starting one, so unlocked designs stay unlocked.
-    /// </summary>
+    // A save written by SaveProgress replaces the starting one.
     void Awake() {
         if (File.Exists(savePath)) {
             dataSave = JsonUtility.FromJson<DataSave>(File.ReadAllText(savePath));

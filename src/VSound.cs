@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// Each sound plays its clip on an AudioSource of its own, kept until DestroyAllSounds.
-/// </summary>
 public static class VSound {
     public static List<AudioSource> sounds = new List<AudioSource>();
 

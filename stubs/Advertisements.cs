@@ -2,7 +2,7 @@
 // only a test's own call may set resultForTests to another result.
 namespace UnityEngine.Advertisements;
 
-public enum ShowResult { Failed, Skipped, Finished }
+public enum ShowResult { Failed, Finished }
 
 public static class Advertisement {
     public static ShowResult resultForTests = ShowResult.Failed;

@@ -1,6 +1,5 @@
 // Stand-in for UniRx: thin joins that hand the work on to System.Reactive.
 using System;
-using System.Collections.Generic;
 using System.Reactive.Subjects;
 using Rx = System.Reactive.Linq.Observable;
 using UnityEngine;
@@ -10,27 +9,23 @@ namespace UniRx;
 
 public struct Unit { }
 
-public class Subject<T> : ISubject<T> {
+public class Subject<T> : IObservable<T> {
     readonly System.Reactive.Subjects.Subject<T> subject = new System.Reactive.Subjects.Subject<T>();
     public void OnNext(T value) => subject.OnNext(value);
-    public void OnError(Exception error) => subject.OnError(error);
-    public void OnCompleted() => subject.OnCompleted();
     public IDisposable Subscribe(IObserver<T> observer) => subject.Subscribe(observer);
 }
 
-/// <summary>A subscriber gets the current value, then each change.</summary>
 public class ReactiveProperty<T> : IObservable<T> {
-    readonly BehaviorSubject<T> subject;
-    public ReactiveProperty(T value) { subject = new BehaviorSubject<T>(value); }
+    readonly BehaviorSubject<T> subject = new BehaviorSubject<T>(default);
     public T Value {
         get => subject.Value;
-        set { if (!EqualityComparer<T>.Default.Equals(value, subject.Value)) subject.OnNext(value); }
+        set { if (!Equals(value, subject.Value)) subject.OnNext(value); }
     }
     public IDisposable Subscribe(IObserver<T> observer) => subject.Subscribe(observer);
 }
 
-public class IntReactiveProperty : ReactiveProperty<int> { public IntReactiveProperty(int value = 0) : base(value) { } }
-public class BoolReactiveProperty : ReactiveProperty<bool> { public BoolReactiveProperty(bool value = false) : base(value) { } }
+public class IntReactiveProperty : ReactiveProperty<int> { }
+public class BoolReactiveProperty : ReactiveProperty<bool> { }
 
 public class CompositeDisposable {
     readonly System.Reactive.Disposables.CompositeDisposable disposables = new System.Reactive.Disposables.CompositeDisposable();

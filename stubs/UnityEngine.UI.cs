@@ -17,7 +17,6 @@ public class Slider : Component {
     float current;
     public Subject<float> onValueChanged = new Subject<float>();
 
-    /// <summary>Raises onValueChanged only when the value changes.</summary>
     public float value {
         get => current;
         set { if (value != current) onValueChanged.OnNext(current = value); }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: only the members these scripts call, doing the engine's part plainly.
-// No frame loop or renderer runs; every Transform is a RectTransform; assets are blank placeholders.
+// No frame loop or renderer runs; every Transform is a RectTransform; a Quaternion is its Euler angles.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,7 +14,7 @@ public class Object {
     public string name;
 
     public static GameObject Instantiate(GameObject original, Transform parent) {
-        var o = new GameObject(original.name) { activeSelf = original.activeSelf };
+        var o = new GameObject(original.name);
         o.components = original.components.Select(c => c.Clone(o)).ToList();
         o.transform = o.GetComponent<Transform>();
         o.transform.children = new List<Transform>();
@@ -43,7 +43,6 @@ public class GameObject : Object {
 
     public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
-    /// <summary>Awake on the first enable, then OnEnable; OnDisable on disable.</summary>
     public void SetActive(bool b) {
         if (b == activeSelf) return;
         activeSelf = b;
@@ -66,7 +65,6 @@ public class Component : Object {
     public Transform transform => gameObject.transform;
     public T GetComponent<T>() => gameObject.GetComponent<T>();
 
-    /// <summary>Leaves out inactive objects and all under them.</summary>
     public T[] GetComponentsInChildren<T>() => transform.Active().SelectMany(t => t.gameObject.components.OfType<T>()).ToArray();
 
     internal Component Clone(GameObject o) { var c = (Component)MemberwiseClone(); c.gameObject = o; c.Copied(); return c; }
@@ -78,7 +76,7 @@ public class MonoBehaviour : Component { }
 public class Transform : Component, IEnumerable {
     internal List<Transform> children = new List<Transform>();
     public Transform parent { get; private set; }
-    public Vector3 localPosition, localScale = Vector3.one;
+    public Vector3 localPosition, localScale;
     public Quaternion localRotation;
 
     public void SetParent(Transform p) {
@@ -110,18 +108,17 @@ public struct Vector3 {
     public static Vector3 operator *(Vector3 v, float f) => new Vector3(v.x * f, v.y * f, v.z * f);
 }
 
-/// <summary>Kept as its Euler angles, all these scripts read.</summary>
 public struct Quaternion {
     public Vector3 eulerAngles;
     public static Quaternion identity => default;
 }
 
 public struct Color {
-    public float r, g, b, a;
-    public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+    public float a;
+    public Color(float r, float g, float b, float a) { this.a = a; }
 }
 
-public class HeaderAttribute(string header) : Attribute { }
+public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
 public class Sprite : Object { }
 public class AudioClip : Object { }
 
