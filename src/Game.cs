@@ -27,7 +27,6 @@ public class Game : MonoBehaviour {
 [Serializable]
 public class DataBase {
     public List<Sprite> tattooSpriteList, tattooBtnSpriteList;
-    // The last global index of each category.
     public List<int> tattooNumInCategory;
 }
 

@@ -186,9 +186,9 @@ public class GameMode : MonoBehaviour {
                 if (game.dataSave.itemLockList[n]) {
                     game.adsDisposible.Clear();
                     game.rxPopup.init(3);
-                    // Take(1) handles only the first result, and the adsDisposible clear before
-                    // init drops a pending subscription from an earlier locked item.
-                    game.rxPopup.getResult.Take(1).Select(r => r == ShowResult.Finished).Subscribe(__ => {
+                    // Only a finished ad unlocks, once; the adsDisposible clear before init drops a
+                    // pending subscription from an earlier locked item.
+                    game.rxPopup.getResult.Where(r => r == ShowResult.Finished).Take(1).Subscribe(__ => {
                         game.rxPopup.gameObject.SetActive(false);
                         game.dataSave.itemLockList[n] = false;
                         game.SaveProgress(game.dataSave);

@@ -7,9 +7,7 @@ public class RxPopup : MonoBehaviour {
     public Text text, yesText;
     public Subject<ShowResult> getResult = new Subject<ShowResult>();
 
-    /// <summary>
-    /// Opens the popup; type 3, the only one this screen opens, offers an ad for a new element.
-    /// </summary>
+    // Type 3, the only one this screen opens, offers an ad for a new element.
     public void init(int type) {
         gameObject.SetActive(true);
         text.text = LanguageController.GetString("video");

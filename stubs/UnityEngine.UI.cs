@@ -1,11 +1,11 @@
-// Stand-in for Unity's UI: the state these scripts read and write, and the events a tap or a drag raises.
+// Stand-in for Unity's UI: the state these scripts use and the events of taps and drags.
 using UniRx;
 
 namespace UnityEngine.UI;
 
 public class Image : Component {
     public Sprite sprite;
-    public Color color = new Color(1f, 1f, 1f, 1f);
+    public Color color = new(1, 1, 1, 1);
     public bool raycastTarget = true;
 }
 

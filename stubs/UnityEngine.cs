@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine: only the members these scripts call, doing the engine's part plainly.
-// No frame loop or renderer runs; every Transform is a RectTransform; a Quaternion is its Euler angles.
+// Stand-in for the Unity engine, no frame loop or renderer: only the members these scripts call.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -17,7 +16,7 @@ public class Object {
         var o = new GameObject(original.name);
         o.components = original.components.Select(c => c.Clone(o)).ToList();
         o.transform = o.GetComponent<Transform>();
-        o.transform.children = new List<Transform>();
+        o.transform.children = [];
         o.transform.SetParent(parent);
         foreach (var child in original.transform.children) Instantiate(child.gameObject, o.transform);
         return o;
@@ -27,12 +26,12 @@ public class Object {
 }
 
 public class GameObject : Object {
-    internal List<Component> components = new List<Component>();
+    internal List<Component> components = [];
     internal event Action disabled;
     public Transform transform;
     public bool activeSelf { get; internal set; } = true;
 
-    public GameObject(string name = "") { this.name = name; transform = AddComponent<RectTransform>(); }
+    public GameObject(string name) { this.name = name; transform = AddComponent<RectTransform>(); }
 
     public T AddComponent<T>() where T : Component, new() {
         var c = new T { gameObject = this };
@@ -74,7 +73,7 @@ public class Component : Object {
 public class MonoBehaviour : Component { }
 
 public class Transform : Component, IEnumerable {
-    internal List<Transform> children = new List<Transform>();
+    internal List<Transform> children = [];
     public Transform parent { get; private set; }
     public Vector3 localPosition, localScale;
     public Quaternion localRotation;
@@ -144,7 +143,7 @@ public static class Application {
 }
 
 public static class JsonUtility {
-    static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
+    static readonly JsonSerializerOptions options = new() { IncludeFields = true };
     public static string ToJson(object o) => JsonSerializer.Serialize(o, o.GetType(), options);
     public static T FromJson<T>(string json) => JsonSerializer.Deserialize<T>(json, options);
 }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 
@@ -104,8 +105,7 @@ public class JobTests {
     public void FinishShowsTheFinalPanel() {
         var gm = Chosen(0, 0);
         gm.btnOk();
-        Assert.Equal((-300f, -300f), (Y(gm.categoryObj), Y(gm.tattooMainObj)));
-        Assert.Equal((false, false, true), (gm.okBtn.gameObject.activeSelf, gm.btnSettingObj.activeSelf, gm.finalObj.activeSelf));
+        Assert.Equal((-300f, -300f, false, false, true), (Y(gm.categoryObj), Y(gm.tattooMainObj), gm.okBtn.gameObject.activeSelf, gm.btnSettingObj.activeSelf, gm.finalObj.activeSelf));
     }
 
     [Fact]
@@ -121,6 +121,23 @@ public class JobTests {
     }
 
     [Fact]
+    public void OnlyAFinishedAdUnlocksTheDesignAndTheUnlockIsKept() {
+        var save = Directory.CreateTempSubdirectory().FullName;
+        var gm = Chosen(0, 1, Start(save: save));
+        var popup = gm.game.rxPopup;
+        Assert.Equal(LanguageController.GetString("video"), popup.text.text);
+        popup.btnYes();
+        Assert.Equal((LanguageController.GetString("unity_failed"), true, false), (popup.text.text, Marks(gm, "lockTattoo")[1], File.Exists(save + "/save.json")));
+        Advertisement.resultForTests = ShowResult.Finished;
+        popup.btnYes();
+        Advertisement.resultForTests = ShowResult.Failed;
+        Assert.False(popup.gameObject.activeSelf || Marks(gm, "lockTattoo")[1]);
+        gm = Start(save: save);
+        gm.btnShowCategory(0);
+        Assert.False(Marks(gm, "lockTattoo")[1]);
+    }
+
+    [Fact]
     public void GetStringFollowsTheSystemLanguage() {
         Environment.SetEnvironmentVariable("LANG", "ru_RU.UTF-8");
         Assert.Equal("Да", LanguageController.GetString("yes"));
@@ -129,8 +146,8 @@ public class JobTests {
     }
 
     [Theory]
-    [InlineData("ru_RU.UTF-8", "Готово!\nСохраните фото")]
-    [InlineData("en_US.UTF-8", "Done!")]
+    [InlineData("ru_RU.UTF-8", "Фото\nготово")]
+    [InlineData("en_US.UTF-8", "Photo ready")]
     public void LabelIsRussianOnlyOnARussianSystem(string lang, string text) =>
         Assert.Equal(text, VLab.findChildObj(Start(lang).finalObj.transform, "label").GetComponent<Text>().text);
 }
