@@ -76,8 +76,7 @@ public class GameMode : MonoBehaviour {
     /// Slides a panel up to show it or down to hide it; only the Y anchor moves.
     /// </summary>
     void SetActivePad(GameObject obj, bool b) {
-        var t = 0.3f;
-        obj.GetComponent<RectTransform>().DOAnchorPosY(b ? (230f) : (-300f), t);
+        obj.GetComponent<RectTransform>().DOAnchorPosY(b ? 230f : -300f, 0.3f);
     }
 
     void TattooShow() {
